@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace ControlLibrary
+{
+    public class FileSearch
+    {
+        private bool _AllChild = false;
+        private bool _Paused = false;
+
+        public void Paused(bool pause = true)
+        {
+            _Paused = pause;
+        }
+
+        public CancellationTokenSource Cts { get; private set; } = new CancellationTokenSource();
+
+        public FileSearch(bool all = false)
+        {
+            _AllChild = all;
+        }
+        public async Task SearchAsync(DirectoryInfo root, string search, IProgress<string> onProgress)
+        {
+            try
+            {
+                int count = 0;
+                var stack = new Stack<DirectoryInfo>();
+                stack.Push(root);
+
+                while (stack.Count > 0)
+                {
+                    Cts.Token.ThrowIfCancellationRequested();
+
+                    var dir = stack.Pop();
+
+                    // 指定したディレクトリのファイル列挙
+                    string s = string.IsNullOrEmpty(search) ? "*" : search;
+                    foreach (var file in dir.EnumerateFiles(s))
+                    {
+                        while (_Paused && !Cts.Token.IsCancellationRequested)
+                        {
+                            await Task.Delay(100, Cts.Token);
+                        }
+
+                        Cts.Token.ThrowIfCancellationRequested();
+                        count++;
+
+                        onProgress?.Report(file.FullName);
+
+                        await Task.Yield();
+                        if(0 == count % 100)
+                        {
+                            await Task.Delay(1);
+                        }
+                    }
+
+                    // サブディレクトリをスタックに追加
+                    if (_AllChild)
+                    {
+                        foreach (var sub in dir.EnumerateDirectories())
+                        {
+                            stack.Push(sub);
+                        }
+                    }
+                }
+            }
+            catch { }
+        }
+    }
+}

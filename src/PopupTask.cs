@@ -1,0 +1,122 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Threading;
+using System.Windows;
+using System.Threading;
+using System.Windows.Interop;
+using System.Net.Http.Headers;
+using System.Windows.Controls;
+
+namespace ControlLibrary
+{
+    /// <summary>
+    /// 計數 loading task
+    /// </summary>
+    public class PopupTask
+    {
+        IntPtr _hwnd = IntPtr.Zero;
+        Thread _thr;
+        PopupRing _win;
+        TaskCompletionSource<bool> _tcs;
+        /// <summary>
+        /// 是否在提示中
+        /// </summary>
+        public bool isAlive { get { return null != _thr; } }
+        /// <summary>
+        /// 開始提示
+        /// </summary>
+        /// <param name="owner"></param>
+        /// <param name="func"></param>
+        /// <param name="type"></param>
+        /// <param name="count"></param>
+        public void Start(Window owner, Func<bool> func, RingType type = RingType.Solid, bool count = false)
+        {
+            if (null != _thr) return;
+
+            _hwnd = new WindowInteropHelper(owner).Handle;
+            // The owner drops out of topmost so the ring can stay above it; End puts it back to
+            // topmost.
+            Win32API.SetWindowPos(_hwnd, -2 /* HWND_NOTOPMOST */, 0, 0, 0, 0, 3);
+
+            // The ring opens at the owner's top-left corner in screen coordinates, and all later
+            // PopupRing windows use this static value too.
+            PopupRing.LeftTop = owner.PointToScreen(new Point(0, 0));
+            _tcs = new TaskCompletionSource<bool>();
+
+            _thr = new Thread(state =>
+            {
+                // The ring runs on its own STA thread with its own Dispatcher loop, so it keeps
+                // animating while the owner's UI thread is busy.
+                var t = (Type)state;
+                _win = Activator.CreateInstance(t, new object[] { type, count }) as PopupRing;
+                _win.StopFunc = func;
+                _win.Closed += (s, e) =>
+                {
+                    _win = null;
+                    // Closing completes _tcs, which is what End waits on.
+                    _tcs.SetResult(true);
+                };
+                _win.Show();
+                Dispatcher.Run();
+            });
+            _thr.SetApartmentState(ApartmentState.STA);
+            // As a background thread it does not keep the process alive if the app exits without
+            // calling End.
+            _thr.IsBackground = true;
+            _thr.Start(typeof(PopupRing));
+        }
+        /// <summary>
+        /// 傳值改變
+        /// </summary>
+        /// <param name="msg"></param>
+        public void Counter(string msg)
+        {
+            if (_win == null) return;
+            _win.Dispatcher.Invoke(async () =>
+            {
+                if (_win != null)
+                {
+                    _win.Counter(msg);
+                    await Task.Delay(1);
+                }
+            });
+        }
+        /// <summary>
+        /// 停止
+        /// </summary>
+        public void Stop()
+        {
+            if (_win == null) return;
+            _win.Dispatcher.Invoke(() =>
+            {
+                if (_win != null)
+                {
+                    _win.stopBtn_Click(this, null);
+                }
+            });
+        }
+        /// <summary>
+        /// 結束end
+        /// </summary>
+        /// <returns></returns>
+        public async Task End()
+        {
+            if (null != _win)
+            {
+                while (null != _win && _win.StopHold) await Task.Delay(1); // 確保不是有人正在占用中
+                if (null != _win)
+                {
+                    _win.Dispatcher.Invoke(() =>
+                    {
+                        if (null != _win) _win.Close();
+                    });
+                }
+            }
+            // End waits until the ring has truly closed; after that _thr is cleared so Start can
+            // run again.
+            await _tcs.Task;
+            _thr = null;
+            Win32API.SetWindowPos(_hwnd, Win32API.HWND_TOPMOST, 0, 0, 0, 0, 3);
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+
+namespace ControlLibrary;
+
+/// <summary>
+/// Text box that overlays a watermark hint through an adorner, shown only while the text is empty.
+/// </summary>
+public class TextBoxAssist : TextBox
+{
+    public static readonly DependencyProperty WatermarkProperty = DependencyProperty.Register("Watermark",
+        typeof(string),
+        typeof(TextBoxAssist),
+        new UIPropertyMetadata("", (d, e) => (d as TextBoxAssist)?.OnWatermarkPropertyChanged(e)));
+
+    private WatermarkedAdorner? MyAdoner;
+
+    public string Watermark
+    {
+        get => (string)GetValue(WatermarkProperty);
+        set => SetValue(WatermarkProperty, value);
+    }
+
+    protected override void OnInitialized(EventArgs e)
+    {
+        base.OnInitialized(e);
+        Loaded += InitializeAdorner;
+    }
+
+    /// <summary>
+    /// Runs on Loaded because the adorner layer is only reachable once the box is in a visual tree;
+    /// the hint text is copied in before the adorner is added.
+    /// </summary>
+    private void InitializeAdorner(object? sender, RoutedEventArgs e)
+    {
+        AdornerLayer AdornerLayer = AdornerLayer.GetAdornerLayer(this);
+        MyAdoner = new WatermarkedAdorner(this);
+        MyAdoner.SetWatermarkText(Watermark);
+        AdornerLayer.Add(MyAdoner);
+        Refresh();
+    }
+
+    /// <summary>
+    /// Throws if called before Loaded has created the adorner.
+    /// </summary>
+    public void ChangeTheme() => MyAdoner!.ChangeTheme();
+
+    public void Refresh()
+    {
+        if (MyAdoner is not null)
+            MyAdoner.Visibility = string.IsNullOrEmpty(Text) ? Visibility.Visible : Visibility.Collapsed;
+    }
+
+    /// <summary>
+    /// Base handler is not called, so only the watermark visibility is updated here.
+    /// </summary>
+    protected override void OnTextChanged(TextChangedEventArgs e) => Refresh();
+
+    /// <summary>
+    /// Changes before Loaded are not lost, since InitializeAdorner reads the current Watermark.
+    /// </summary>
+    protected void OnWatermarkPropertyChanged(DependencyPropertyChangedEventArgs e)
+    {
+        if (MyAdoner is not null)
+            MyAdoner.SetWatermarkText(e.NewValue.ToString());
+    }
+}
