@@ -81,7 +81,7 @@ namespace ControlLibrary
             return res;
         }
 
-        private async Task<string> GetHtml(string url)
+        internal async Task<string> GetHtml(string url)
         {
             string data = string.Empty;
 
@@ -102,10 +102,17 @@ namespace ControlLibrary
             }
             catch (Exception ex)
             {
-                MessageBox.Show(Properties.Resources.SO_E_Net, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                ShowNetError();
             }
 
             return data;
+        }
+
+        // Kept out of GetHtml so that WPF is loaded only when the error is shown.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ShowNetError()
+        {
+            MessageBox.Show(Properties.Resources.SO_E_Net, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 }
