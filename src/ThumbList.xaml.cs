@@ -49,7 +49,7 @@ public partial class ThumbList
             return false;
         else if (!_thumb.isThumb)
         {
-            MsgBox.PopupTip(win, Resources.TH_M_Wait, PlacementMode.Center, 2000, fontSize: 12);
+            MsgBox.PopupTip(win, Properties.Resources.TH_M_Wait, PlacementMode.Center, 2000, fontSize: 12);
             return false;
         }
         else
