@@ -87,11 +87,11 @@ namespace ControlLibrary
 
         public static BitmapSource CaptureControl(Control crtl)
         {
-            // The width and height are in device-independent units while the origin is in screen
-            // pixels, so at scaling other than 100 percent the capture covers a different area
-            // from the control.
+            // Both corners are taken in screen pixels, so the capture covers the control at any
+            // scaling.
             var pos = crtl.PointToScreen(new System.Windows.Point(0, 0));
-            return ImageConv.CaptureRect(new Rect(pos.X, pos.Y, crtl.ActualWidth, crtl.ActualHeight));
+            var end = crtl.PointToScreen(new System.Windows.Point(crtl.ActualWidth, crtl.ActualHeight));
+            return ImageConv.CaptureRect(new Rect(pos, end));
         }
 
         public static BitmapSource CaptureRect(Rect rect)
@@ -103,9 +103,8 @@ namespace ControlLibrary
                     using (Graphics memoryGraphics = System.Drawing.Graphics.FromImage(memoryImage))
                     {
                         memoryGraphics.CopyFromScreen((int)rect.X, (int)rect.Y, 0, 0, memoryImage.Size);
-                        // GetHbitmap creates a GDI handle that is not deleted here, unlike in
-                        // ToImageSource.
-                        return Imaging.CreateBitmapSourceFromHBitmap(memoryImage.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                        // ToImageSource deletes the GDI handle that GetHbitmap creates.
+                        return (BitmapSource)ToImageSource(memoryImage);
                     }
                 }
             }

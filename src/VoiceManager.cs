@@ -63,10 +63,11 @@ namespace ControlLibrary
             }
             Commands.RemoveAll((cmd) => cmd.CmdNo == 0);    //コマンドを持たない登録を削除
 
-            // The recognition handler is attached only after a successful init. Each successful
-            // call adds it once more, so repeated calls raise the event more than once.
+            // The recognition handler is attached only after a successful init, and only once
+            // however often Initialize is called.
             if (VListen.Initialize(code))
             {
+               VListen.EventRecognition -= new EventListenHandler(VListen_EventRecognition);
                VListen.EventRecognition += new EventListenHandler(VListen_EventRecognition);
                 UpdateRule(listen);
                 return true;

@@ -99,9 +99,9 @@ namespace ControlLibrary
 			this.Icon = Imaging.CreateBitmapSourceFromHIcon(appIcon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
 			Title = ControlLibrary.Properties.Resources.VM_Title;
 			this._info = info;
-			// This handler is attached here and is never detached in this class, so recognition
-			// events keep reaching the dialog after it closes.
+			// This handler is attached here and detached when the dialog closes.
 			this._info.VListen.EventRecognition += this.EventRecognition;
+			Closed += (s, e) => this._info.VListen.EventRecognition -= this.EventRecognition;
 			// Owner is still null in the constructor unless set earlier, so the main window
 			// becomes the owner. This ties the dialog's z-order and minimising to the main window.
 			if (this.Owner == null)
@@ -220,17 +220,16 @@ namespace ControlLibrary
 					return false;
 				}
 			}
+			// A missing index returns before the columns are cleared, so the grid keeps them.
+			if (Enumerable.Range(0, MAX_COLUM).Any(i => 0 > Array.IndexOf(idx, i)))
+			{
+				return false;
+			}
 			this._gridColumns.Clear();
 			for (int i = 0; i < MAX_COLUM; i++)
 			{
-				// Display slot i takes the XAML column whose saved index is i. A missing index
-				// returns before any column is added back, which leaves the grid empty.
-				int j = Array.IndexOf(idx, i);
-				if (0 > j)
-				{
-					return false;
-				}
-				this._gridColumns.Add(_vColmn[j]);
+				// Display slot i takes the XAML column whose saved index is i.
+				this._gridColumns.Add(_vColmn[Array.IndexOf(idx, i)]);
 			}
 			string[] widthAry = ColumnWidth.Split(',');
 			// Widths are stored in display order, since fh reads them by current index, so they
