@@ -30,6 +30,13 @@ public class CrossButton : Button
         set => SetValue(hovPathProperty, value);
     }
 
+    // No theme style of Button's: its fixed text colour would hide the cross on a dark caption, so
+    // the cross takes the window's text colour.
+    static CrossButton()
+    {
+        DefaultStyleKeyProperty.OverrideMetadata(typeof(CrossButton), new FrameworkPropertyMetadata(typeof(CrossButton)));
+    }
+
     public CrossButton()
     {
         Focusable = false;
