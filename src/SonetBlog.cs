@@ -26,7 +26,7 @@ namespace ControlLibrary
                 WebRequest.DefaultWebProxy = new WebProxy(proxy, true);
             }
 
-            _handler = new HttpClientHandler();
+            _handler = new HttpClientHandler { Proxy = WebRequest.DefaultWebProxy };
         }
 
         public async Task<SoftVersion> GetSoftVer(string strURL)

@@ -76,6 +76,33 @@ public sealed class VersionCheckTests : IDisposable
     }
 
     [Fact]
+    public async Task SonetBlog_FetchesThroughGivenProxy()
+    {
+        var proxy = new TcpListener(IPAddress.Loopback, 0);
+        proxy.Start();
+        _ = Task.Run(async () =>
+        {
+            using var client = await proxy.AcceptTcpClientAsync();
+            using var stream = client.GetStream();
+            var reader = new StreamReader(stream);
+            while (!string.IsNullOrEmpty(await reader.ReadLineAsync())) { }
+            byte[] body = Encoding.UTF8.GetBytes(Page("softblog.html"));
+            await stream.WriteAsync(Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n"));
+            await stream.WriteAsync(body);
+        });
+        try
+        {
+            var ver = await new SonetBlog($"http://127.0.0.1:{((IPEndPoint)proxy.LocalEndpoint).Port}").GetSoftVer("http://softblog.invalid/viewer");
+
+            Assert.True(ver.Result);
+        }
+        finally
+        {
+            proxy.Stop();
+        }
+    }
+
+    [Fact]
     public async Task VectorRank_ReadsShiftJisLibraryPage()
     {
         string url = Add("/soft/sample", Page("library.html"), _sjis, "text/html");
