@@ -84,13 +84,15 @@ namespace ControlLibrary
             dlg.Title = Properties.Resources.VR_Title;
             dlg.Instruction = _info.Title;   //製品名略記
             dlg.Contents =_info.Copyright;
-            // The HICON from GetHicon is handed to the dialog, and nothing here releases it.
+            // The HICON from GetHicon is handed to the dialog and destroyed once it has closed.
             if (icon != null) dlg.MainIcon = icon.GetHicon();
             dlg.AddLink(new CommandLink(Properties.Resources.VR_Msg1, null, true, TASKDIALOG_RESULT.TDCBF_OK_BUTTON));
             dlg.AddLink(new CommandLink(Properties.Resources.VR_Msg2, null, false, TASKDIALOG_RESULT.TDCBF_YES_BUTTON));
             dlg.AddLink(new CommandLink(Properties.Resources.VR_Msg3, null, false, TASKDIALOG_RESULT.TDCBF_CANCEL_BUTTON));
 
-            switch (dlg.Show(hwnd))
+            var result = dlg.Show(hwnd);
+            if (dlg.MainIcon != IntPtr.Zero) Win32API.DestroyIcon(dlg.MainIcon);
+            switch (result)
             {
                 case TASKDIALOG_RESULT.TDCBF_OK_BUTTON:
                     // A missing check URL ends here with a notice, so VectorUrl is known to be

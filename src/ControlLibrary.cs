@@ -106,27 +106,22 @@ namespace ControlLibrary
         TDCBF_CLOSE_BUTTON = 0x0020
     }
     /// <summary>
-    /// Field offsets mirror the native mouse hook structure, so reordering fields or changing their
-    /// types breaks the marshalled layout.
+    /// Fields follow the native mouse hook structure in order, so reordering fields or changing their
+    /// types breaks the marshalled layout; ExtraInfo is aligned as natively, at 20 in a 32-bit
+    /// process and at 24 in a 64-bit one.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit)]
+    [StructLayout(LayoutKind.Sequential)]
     internal struct MouseState
     {
-        [FieldOffset(0)]
         public Point Point;
         /// <summary>
-        /// WheelData and XButtonData overlay the same four bytes at offset 8; the message kind
+        /// WheelData and XButtonData read the same four bytes at offset 8; the message kind
         /// decides which view is meaningful, Wheel for one, XDown or XUp for the other.
         /// </summary>
-        [FieldOffset(8)]
         public WheelData WheelData;
-        [FieldOffset(8)]
-        public XButtonData XButtonData;
-        [FieldOffset(12)]
+        public XButtonData XButtonData => new XButtonData { Reserved = WheelData.Reserved, Button = WheelData.Delta };
         public MouseStateFlag Flag;
-        [FieldOffset(16)]
         public int Time;
-        [FieldOffset(20)]
         public nint ExtraInfo;
 
     }

@@ -177,7 +177,7 @@ namespace ControlLibrary
             try
             {
                 var data = str.ToCharArray();
-                _mmfHandle = System.IO.MemoryMappedFiles.MemoryMappedFile.CreateNew(key, 1024);
+                _mmfHandle = System.IO.MemoryMappedFiles.MemoryMappedFile.CreateNew(key, 4 + data.Length * sizeof(char));
                 var accessor = _mmfHandle.CreateViewAccessor();
                 accessor.Write(0, data.Length);
                 accessor.WriteArray(4, data, 0, data.Length);

@@ -10,6 +10,8 @@ namespace ControlLibrary
     {
         private bool _AllChild = false;
         private bool _Paused = false;
+        // 読めないフォルダは飛ばし、ほかは従来どおり (隠し・システムも含め Win32 の一致規則)
+        private static readonly EnumerationOptions _Options = new EnumerationOptions { MatchType = MatchType.Win32, AttributesToSkip = 0 };
 
         public void Paused(bool pause = true)
         {
@@ -38,7 +40,7 @@ namespace ControlLibrary
 
                     // 指定したディレクトリのファイル列挙
                     string s = string.IsNullOrEmpty(search) ? "*" : search;
-                    foreach (var file in dir.EnumerateFiles(s))
+                    foreach (var file in dir.EnumerateFiles(s, _Options))
                     {
                         while (_Paused && !Cts.Token.IsCancellationRequested)
                         {
@@ -60,14 +62,14 @@ namespace ControlLibrary
                     // サブディレクトリをスタックに追加
                     if (_AllChild)
                     {
-                        foreach (var sub in dir.EnumerateDirectories())
+                        foreach (var sub in dir.EnumerateDirectories("*", _Options))
                         {
                             stack.Push(sub);
                         }
                     }
                 }
             }
-            catch { }
+            catch (OperationCanceledException) { }
         }
     }
 }

@@ -118,9 +118,9 @@ namespace ControlLibrary
         {
             int width = bitmapSource.PixelWidth;
             int height = bitmapSource.PixelHeight;
-            // Rows are packed with no padding: a 100px Bgra32 source gives stride 100*4 = 400, and
-            // the Bitmap constructor needs the same layout as pixelFormat describes.
-            int stride = width * ((bitmapSource.Format.BitsPerPixel + 7) / 8);
+            // Rows are padded to a multiple of four bytes, as the Bitmap constructor needs: a 101px
+            // Bgr24 source gives stride 101*3 = 303, rounded up to 304.
+            int stride = (width * bitmapSource.Format.BitsPerPixel + 31) / 32 * 4;
             IntPtr ptr = IntPtr.Zero;
             try
             {
@@ -185,10 +185,8 @@ namespace ControlLibrary
 
                 // Copy the color palette for the original to the newBitmap
                 System.Drawing.Imaging.ColorPalette newPalette = newBitmap.Palette;
-                // The loop runs over the new bitmap's palette length, which assumes the original
-                // palette has at least that many entries; a shorter palette throws
-                // IndexOutOfRangeException.
-                for (int i = 0; i < newBitmap.Palette.Entries.Length; i++)
+                // A shorter original palette fills only its own entries.
+                for (int i = 0; i < Math.Min(newPalette.Entries.Length, original.Palette.Entries.Length); i++)
                     newPalette.Entries[i] = original.Palette.Entries[i];
                 // Palette returns a copy, so the edited palette must be assigned back for the
                 // change to take effect.
@@ -204,11 +202,10 @@ namespace ControlLibrary
                 IntPtr dstBits = dstData.Scan0;
 
                 //bitmaps are encoded in BGR24 
-                byte[] srcBytes = new byte[(srcData.Width * 3) + (srcData.Height * srcStride)];
-                // The buffers are sized one row plus the locked area (width*3 + height*stride for
-                // the source, width + height*stride for the destination), so each copy reads the
-                // full locked region and the index math never runs past the array end.
-                byte[] dstBytes = new byte[(dstData.Width * 1) + (dstData.Height * dstStride)];
+                byte[] srcBytes = new byte[srcData.Height * srcStride];
+                // The buffers are exactly the locked area (height*stride), so each copy stays
+                // inside the locked bitmap memory.
+                byte[] dstBytes = new byte[dstData.Height * dstStride];
 
                 //get the bitmap bytes into our buffer
                 Marshal.Copy(srcBits, srcBytes, 0, srcBytes.Length);
@@ -239,10 +236,11 @@ namespace ControlLibrary
             Bitmap bmp = null;
             try
             {
-                // The stream is disposed before bmp is used; a GDI+ Bitmap created from a stream
-                // may need that stream open for later pixel access.
-                using (var fsIN = new FileStream(srcFile, FileMode.Open))
-                    bmp = new Bitmap(fsIN);
+                // A GDI+ Bitmap created from a stream needs that stream open for later pixel
+                // access, so bmp is a copy decoded while the stream is open.
+                using (var fsIN = new FileStream(srcFile, FileMode.Open, FileAccess.Read))
+                using (var src = new Bitmap(fsIN))
+                    bmp = new Bitmap(src);
                 if (bmp == null)
                     return false;
 
@@ -304,9 +302,8 @@ namespace ControlLibrary
 
             // インデックスカラーの設定
             var entry = retbmp.Palette;
-            // Only entries 0 to 254 are set, so a pixel computed as 255 maps to whatever entry 255
-            // already held.
-            for (int i = 0; i < 255; i++)
+            // Entries 0 to 255 are set, so every computed gray value has its own entry.
+            for (int i = 0; i < 256; i++)
             {
                 entry.Entries[i] = System.Drawing.Color.FromArgb(i, i, i);
             }

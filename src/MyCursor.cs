@@ -19,12 +19,17 @@ public class MyCursor {
     gld.DrawImage(img, 0, 0, w, h);
     //w*hにリサイズされたImageをIconに変換する
     var inf = new Win32API.IconInfo();
-    Win32API.GetIconInfo(bmp.GetHicon(), ref inf);
+    var hIcon = bmp.GetHicon();
+    Win32API.GetIconInfo(hIcon, ref inf);
     inf.xHotspot = xhot;
     inf.yHotspot = yhot;
     // With fIcon false, CreateIconIndirect makes a cursor and uses the hotspot.
     inf.fIcon = false;
     var cur = new Cursor(Win32API.CreateIconIndirect(ref inf));//ここらでアクセス権が必要
+    // CreateIconIndirect copies the bitmaps, so the icon and the bitmaps GetIconInfo made are freed.
+    Win32API.DestroyIcon(hIcon);
+    Win32API.DeleteObject(inf.hbmMask);
+    Win32API.DeleteObject(inf.hbmColor);
     return cur.Handle;
   }
 
@@ -38,9 +43,12 @@ public class MyCursor {
   /// </summary>
   public static nint DropperCursor() {
     //スポイト
-    return Win32API.CopyIcon(MyCursor.Conv(
+    var cur = MyCursor.Conv(
         Application.GetResourceStream(new Uri(@"pack://application:,,,/ControlLibrary;component/images/Dropper1.png")).Stream,
-        24, 24, 0, 23));
+        24, 24, 0, 23);
+    var copy = Win32API.CopyIcon(cur);
+    Win32API.DestroyIcon(cur);
+    return copy;
   }
 
   /// <summary>

@@ -36,6 +36,7 @@ namespace ControlLibrary
         public static int SizeHW { set; get; } = 80;
         RingType _Type;
         LoadingRing.LoadingRingBase _Ring = null;
+        string? _Text;
         /// <summary>
         /// 提示文字
         /// </summary>
@@ -106,6 +107,9 @@ namespace ControlLibrary
             // The ring is built in Loaded, not in the constructor, so the current static colour,
             // size and tip are read each time a window opens.
             _Ring.Width = _Ring.Height = SizeHW;
+            // A count given before Loaded is shown now.
+            if (_Text != null)
+                _Ring.Text = _Text;
             (Content as Grid).Children.Add(_Ring);
             if (!string.IsNullOrEmpty(Tip))
                 ToolTip = Tip;
@@ -128,7 +132,9 @@ namespace ControlLibrary
         /// <param name="msg"></param>
         public void Counter(string msg)
         {
-            this._Ring.Text = msg;
+            _Text = msg;
+            if (this._Ring != null)
+                this._Ring.Text = msg;
         }
         /// <summary>
         /// 是否暫時有人占用中 (防說按下中被關閉)

@@ -53,6 +53,8 @@ namespace ControlLibrary
                 _win.Closed += (s, e) =>
                 {
                     _win = null;
+                    // The thread's Dispatcher loop ends with its window, so the thread exits.
+                    ((Window)s).Dispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                     // Closing completes _tcs, which is what End waits on.
                     _tcs.SetResult(true);
                 };
@@ -71,8 +73,9 @@ namespace ControlLibrary
         /// <param name="msg"></param>
         public void Counter(string msg)
         {
-            if (_win == null) return;
-            _win.Dispatcher.Invoke(async () =>
+            var win = _win;
+            if (win == null) return;
+            win.Dispatcher.Invoke(async () =>
             {
                 if (_win != null)
                 {
@@ -86,8 +89,9 @@ namespace ControlLibrary
         /// </summary>
         public void Stop()
         {
-            if (_win == null) return;
-            _win.Dispatcher.Invoke(() =>
+            var win = _win;
+            if (win == null) return;
+            win.Dispatcher.Invoke(() =>
             {
                 if (_win != null)
                 {
@@ -103,10 +107,11 @@ namespace ControlLibrary
         {
             if (null != _win)
             {
-                while (null != _win && _win.StopHold) await Task.Delay(1); // 確保不是有人正在占用中
-                if (null != _win)
+                while (_win?.StopHold == true) await Task.Delay(1); // 確保不是有人正在占用中
+                var win = _win;
+                if (null != win)
                 {
-                    _win.Dispatcher.Invoke(() =>
+                    win.Dispatcher.Invoke(() =>
                     {
                         if (null != _win) _win.Close();
                     });

@@ -103,9 +103,9 @@ namespace ControlLibrary
 				o.description = shLink.Description;
 
 				string iconlocation = shLink.IconLocation;
-				// A path holding a comma splits into more than two parts, so the index is not read
-				// and the path is cut at the first comma.
-				string[] sl = iconlocation.Split(',');
+				// The index follows the last comma, so a path holding a comma stays whole.
+				int comma = iconlocation.LastIndexOf(',');
+				string[] sl = comma < 0 ? new[] { iconlocation } : new[] { iconlocation.Substring(0, comma), iconlocation.Substring(comma + 1) };
 				o.iconpath = "";
 				if (sl.Length > 0)
 				{

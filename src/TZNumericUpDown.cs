@@ -39,8 +39,8 @@ public class TZNumericUpDown : NumericUpDown
 
             if (Dark)
             {
-                // Setting Dark to true twice adds the handler twice; each removal takes off only
-                // one copy.
+                // The handler is taken off first, so setting Dark to true twice keeps one copy.
+                upDownButton.Paint -= new PaintEventHandler(UpDownButton_Paint);
                 upDownButton.Paint += new PaintEventHandler(UpDownButton_Paint);
             }
             else

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Media;
 
 namespace ControlLibrary;
 
@@ -30,11 +31,14 @@ public class TextBoxAssist : TextBox
 
     /// <summary>
     /// Runs on Loaded because the adorner layer is only reachable once the box is in a visual tree;
-    /// the hint text is copied in before the adorner is added.
+    /// the hint text is copied in before the adorner is added, and the one from an earlier load is
+    /// taken out first.
     /// </summary>
     private void InitializeAdorner(object? sender, RoutedEventArgs e)
     {
         AdornerLayer AdornerLayer = AdornerLayer.GetAdornerLayer(this);
+        if (MyAdoner is not null)
+            (VisualTreeHelper.GetParent(MyAdoner) as AdornerLayer)?.Remove(MyAdoner);
         MyAdoner = new WatermarkedAdorner(this);
         MyAdoner.SetWatermarkText(Watermark);
         AdornerLayer.Add(MyAdoner);
@@ -53,9 +57,13 @@ public class TextBoxAssist : TextBox
     }
 
     /// <summary>
-    /// Base handler is not called, so only the watermark visibility is updated here.
+    /// The base raises TextChanged, then the watermark visibility is updated.
     /// </summary>
-    protected override void OnTextChanged(TextChangedEventArgs e) => Refresh();
+    protected override void OnTextChanged(TextChangedEventArgs e)
+    {
+        base.OnTextChanged(e);
+        Refresh();
+    }
 
     /// <summary>
     /// Changes before Loaded are not lost, since InitializeAdorner reads the current Watermark.
@@ -63,6 +71,6 @@ public class TextBoxAssist : TextBox
     protected void OnWatermarkPropertyChanged(DependencyPropertyChangedEventArgs e)
     {
         if (MyAdoner is not null)
-            MyAdoner.SetWatermarkText(e.NewValue.ToString());
+            MyAdoner.SetWatermarkText(e.NewValue as string);
     }
 }

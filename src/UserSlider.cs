@@ -42,6 +42,8 @@ public class UserSlider : Slider
 
     private void FormatAutoToolTipContent()
     {
+        if (AutoToolTip is null)
+            return;
         if (TipValue is not null)
             AutoToolTip.Content = TipValue();
         else if (!string.IsNullOrEmpty(AutoToolTipFormat))
@@ -50,7 +52,7 @@ public class UserSlider : Slider
 
     /// <summary>
     /// Reads the private tip field of Slider by reflection; null until the base has created it
-    /// during a drag.
+    /// during a drag, and always null while AutoToolTipPlacement is None.
     /// </summary>
     private ToolTip AutoToolTip
     {

@@ -151,11 +151,13 @@ namespace ControlLibrary
             // CmdNo is not stored in the XML, so loaded entries carry 0 until Initialize merges a
             // list that supplies numbers; entries still at 0 are removed there.
             Commands.Clear();
+            // An empty <VoiceData /> has no end tag, so it ends the section where it stands.
+            if (rd.Name == "VoiceData" && rd.IsEmptyElement) return;
 
             while (rd.Read())
             {
                 //Dataタイトル
-                if (rd.NodeType == XmlNodeType.EndElement && rd.Name == "VoiceData") break;
+                if (rd.Name == "VoiceData" && (rd.NodeType == XmlNodeType.EndElement || rd.IsEmptyElement)) break;
                 // Any start element here, not only Data, begins a new entry, and that entry is
                 // added only when a Data end tag is reached.
                 if (rd.NodeType == XmlNodeType.Element)

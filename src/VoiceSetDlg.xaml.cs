@@ -95,7 +95,7 @@ namespace ControlLibrary
 			this.Loaded += VoiceSetDlg_Loaded;
 			AutoMode = auto;
 			DarkMode = dark;
-			var appIcon = System.Drawing.Icon.ExtractAssociatedIcon(Environment.ProcessPath);
+			using var appIcon = System.Drawing.Icon.ExtractAssociatedIcon(Environment.ProcessPath);
 			this.Icon = Imaging.CreateBitmapSourceFromHIcon(appIcon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
 			Title = ControlLibrary.Properties.Resources.VM_Title;
 			this._info = info;
@@ -168,15 +168,15 @@ namespace ControlLibrary
 				}
 
                 // A saved position is applied when SetWindowPosition accepts it; otherwise the
-                // dialog is centred in the work area, measured from the work area's origin.
+                // dialog is centred in the work area, offset by the work area's origin.
                 if (Win32API.SetWindowPosition(WindowPos, this))
                 {
                       return;
                 }
 
                 Rect workArea = SystemParameters.WorkArea;
-                this.Left = (workArea.Width - this.Width) / 2;
-                this.Top = (workArea.Height - this.Height) / 2;
+                this.Left = workArea.Left + (workArea.Width - this.Width) / 2;
+                this.Top = workArea.Top + (workArea.Height - this.Height) / 2;
 			};
 			Closing += fh;
         }
@@ -596,10 +596,10 @@ namespace ControlLibrary
 					// 重複
 					foreach (CommandData cmd in Comdlist.Items)
 					{
-						// Only rows whose raw Custom equals one of the pair are marked red. A row
+						// Only rows whose trimmed Custom equals one of the pair are marked red. A row
 						// whose duplicate is its built-in voice has an empty Custom, so the gray
 						// Deflt mark on the voice cell shows it instead.
-						if ((list[i].Item1 != cmd.Custom) && (list[j].Item1 != cmd.Custom))
+						if ((list[i].Item1 != cmd.Custom.Trim()) && (list[j].Item1 != cmd.Custom.Trim()))
 						{
 							continue;
 						}

@@ -202,6 +202,10 @@ namespace ControlLibrary
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool DeleteObject(nint hObject);
 
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool DestroyIcon(nint hIcon);
+
         [DllImport("gdi32.dll")]
         public static extern int SetTextColor(nint hdc, int crColor);
 

@@ -47,4 +47,11 @@ public class FileSearchTests : IDisposable
         await search.SearchAsync(_root, "", found);
         Assert.Empty(found.Names);
     }
+
+    [Fact]
+    public async Task MissingFolderFailsInsteadOfEndingQuietly()
+    {
+        var missing = new DirectoryInfo(Path.Combine(_root.FullName, "none"));
+        await Assert.ThrowsAsync<DirectoryNotFoundException>(() => new FileSearch(true).SearchAsync(missing, "", new Collect()));
+    }
 }

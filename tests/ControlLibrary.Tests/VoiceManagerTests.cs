@@ -53,4 +53,18 @@ public class VoiceManagerTests
 
         Assert.Equal(vm.Commands.Select(c => (c.Voice, c.Custom, c.Active)), copy.Commands.Select(c => (c.Voice, c.Custom, c.Active)));
     }
+
+    [Fact]
+    public void LoadData_EmptySectionLeavesTheNextSectionUnread()
+    {
+        var vm = Loaded();
+        using var rd = XmlReader.Create(new StringReader("<Settings><VoiceData /><VoiceDlg><Data><Voice>開く</Voice></Data></VoiceDlg></Settings>"));
+        rd.ReadToFollowing("VoiceData");
+
+        vm.LoadData(rd);
+
+        Assert.Empty(vm.Commands);
+        Assert.True(rd.Read());
+        Assert.Equal("VoiceDlg", rd.Name);
+    }
 }
