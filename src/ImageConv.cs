@@ -185,9 +185,11 @@ namespace ControlLibrary
 
                 // Copy the color palette for the original to the newBitmap
                 System.Drawing.Imaging.ColorPalette newPalette = newBitmap.Palette;
-                // A shorter original palette fills only its own entries.
-                for (int i = 0; i < Math.Min(newPalette.Entries.Length, original.Palette.Entries.Length); i++)
-                    newPalette.Entries[i] = original.Palette.Entries[i];
+                // A shorter original palette fills only its own entries. Palette returns a new
+                // copy on each read, so the original's entries are read once.
+                var originalEntries = original.Palette.Entries;
+                for (int i = 0; i < Math.Min(newPalette.Entries.Length, originalEntries.Length); i++)
+                    newPalette.Entries[i] = originalEntries[i];
                 // Palette returns a copy, so the edited palette must be assigned back for the
                 // change to take effect.
                 newBitmap.Palette = newPalette;
