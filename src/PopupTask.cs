@@ -4,8 +4,6 @@ using System.Windows.Threading;
 using System.Windows;
 using System.Threading;
 using System.Windows.Interop;
-using System.Net.Http.Headers;
-using System.Windows.Controls;
 
 namespace ControlLibrary
 {

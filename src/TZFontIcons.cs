@@ -1,9 +1,6 @@
 using System.Drawing;
-using System.Drawing.Text;
 
 namespace ControlLibrary;
-
-using System.Drawing;
 
 /// <summary>
 /// Segoe MDL2 Assetsのアイコンを使用するときのアイコンコード

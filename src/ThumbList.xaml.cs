@@ -1,4 +1,3 @@
-using System.CodeDom.Compiler;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using FileThumbnail;
 using ControlLibrary.Properties;
-using P = System.Windows.Controls.Primitives;
 
 namespace ControlLibrary;
 

@@ -1,4 +1,3 @@
-using System.CodeDom.Compiler;
 using System.Windows.Controls;
 
 namespace ControlLibrary;

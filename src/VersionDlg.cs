@@ -1,11 +1,7 @@
 using System;
-using System.Security.AccessControl;
-using System.Security.Principal;
 using System.Diagnostics;
-using System.Drawing.Imaging;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media.Animation;
 using System.Windows.Interop;
 using System.Windows.Documents;
 using Forms = System.Windows.Forms;
