@@ -127,20 +127,20 @@ namespace ControlLibrary
 
 		private void MyTextBox_GotFocus(object sender, RoutedEventArgs e)
 		{
-			var t_box = sender as TextBox;
-			(sender as TextBox).Text = MyValue.ToString();
-			t_box.SelectAll();
+			var textBox = sender as TextBox;
+			textBox.Text = MyValue.ToString();
+			textBox.SelectAll();
 		}
 
 		private void MyTextBox_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
-			var t_box = sender as TextBox;
+			var textBox = sender as TextBox;
 
 			// The first click only focuses the box and is swallowed, so the SelectAll from
 			// GotFocus is not undone by caret placement.
-			if (!t_box.IsFocused)
+			if (!textBox.IsFocused)
 			{
-				t_box.Focus();
+				textBox.Focus();
 				e.Handled = true;
 			}
 		}
@@ -210,10 +210,10 @@ namespace ControlLibrary
 			p.OnMyValueChanged(new MyValuechangedEventArgs(MyValueChangedEvent, newValue, oldValue));
 		}
 
-		private static object CoerceMyValue(DependencyObject d, object basaValue)
+		private static object CoerceMyValue(DependencyObject d, object baseValue)
 		{
 			var p = d as SpinnerControl;
-			var value = (decimal)basaValue;
+			var value = (decimal)baseValue;
 
 			if (_check)
 			{
@@ -263,22 +263,22 @@ namespace ControlLibrary
 		}
 		
 		public static readonly DependencyProperty MyStringFormatProperty =
-			DependencyProperty.Register(nameof(MyStringFormat), typeof(string), typeof(SpinnerControl), new PropertyMetadata("", OnMyStrinfFormatChanged, CoerceMyStrinfFormatValue));
+			DependencyProperty.Register(nameof(MyStringFormat), typeof(string), typeof(SpinnerControl), new PropertyMetadata("", OnMyStringFormatChanged, CoerceMyStringFormatValue));
 
-		private static void OnMyStrinfFormatChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		private static void OnMyStringFormatChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			var p = d as SpinnerControl;
 			var newValue = (string)e.NewValue;
-			var d_value = p.MyValue;
+			var current = p.MyValue;
 
 			p.MyText = p.MyValue.ToString(newValue);
 
 			// Assigning the value after the text is set makes coercion run again against the
 			// current limits.
-			p.MyValue = d_value;
+			p.MyValue = current;
 		}
 
-		private static object CoerceMyStrinfFormatValue(DependencyObject d, object baseValue)
+		private static object CoerceMyStringFormatValue(DependencyObject d, object baseValue)
 		{
 			var p = d as SpinnerControl;
 			var newValue = (string)baseValue;
@@ -290,20 +290,20 @@ namespace ControlLibrary
 
 			for(int i = 0; i < sp.Length; i++)
 			{
-				var i0_1 = sp[i];
+				var section = sp[i];
 
-				if (decimal.TryParse(i0_1, out decimal x))
+				if (decimal.TryParse(section, out decimal x))
 				{
 					// A section that parses as a number other than zero, or contains ",.", is
 					// rejected and the current format is kept, because it would print a constant
 					// instead of the value.
-					if (Math.Abs(x) != 0 || i0_1.Contains(",."))
+					if (Math.Abs(x) != 0 || section.Contains(",."))
 						return p.MyStringFormat;
 
-					if (i == 0 && i0_1.StartsWith('-'))
+					if (i == 0 && section.StartsWith('-'))
 						return p.MyStringFormat;
 
-					if (i == 1 && !i0_1.StartsWith('-'))
+					if (i == 1 && !section.StartsWith('-'))
 						return p.MyStringFormat;
 				}
 

@@ -15,7 +15,7 @@ public class TextBoxAssist : TextBox
         typeof(TextBoxAssist),
         new UIPropertyMetadata("", (d, e) => (d as TextBoxAssist)?.OnWatermarkPropertyChanged(e)));
 
-    private WatermarkedAdorner? MyAdoner;
+    private WatermarkedAdorner? MyAdorner;
 
     public string Watermark
     {
@@ -36,24 +36,24 @@ public class TextBoxAssist : TextBox
     /// </summary>
     private void InitializeAdorner(object? sender, RoutedEventArgs e)
     {
-        AdornerLayer AdornerLayer = AdornerLayer.GetAdornerLayer(this);
-        if (MyAdoner is not null)
-            (VisualTreeHelper.GetParent(MyAdoner) as AdornerLayer)?.Remove(MyAdoner);
-        MyAdoner = new WatermarkedAdorner(this);
-        MyAdoner.SetWatermarkText(Watermark);
-        AdornerLayer.Add(MyAdoner);
+        AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
+        if (MyAdorner is not null)
+            (VisualTreeHelper.GetParent(MyAdorner) as AdornerLayer)?.Remove(MyAdorner);
+        MyAdorner = new WatermarkedAdorner(this);
+        MyAdorner.SetWatermarkText(Watermark);
+        layer.Add(MyAdorner);
         Refresh();
     }
 
     /// <summary>
     /// Throws if called before Loaded has created the adorner.
     /// </summary>
-    public void ChangeTheme() => MyAdoner!.ChangeTheme();
+    public void ChangeTheme() => MyAdorner!.ChangeTheme();
 
     public void Refresh()
     {
-        if (MyAdoner is not null)
-            MyAdoner.Visibility = string.IsNullOrEmpty(Text) ? Visibility.Visible : Visibility.Collapsed;
+        if (MyAdorner is not null)
+            MyAdorner.Visibility = string.IsNullOrEmpty(Text) ? Visibility.Visible : Visibility.Collapsed;
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ public class TextBoxAssist : TextBox
     /// </summary>
     protected void OnWatermarkPropertyChanged(DependencyPropertyChangedEventArgs e)
     {
-        if (MyAdoner is not null)
-            MyAdoner.SetWatermarkText(e.NewValue as string);
+        if (MyAdorner is not null)
+            MyAdorner.SetWatermarkText(e.NewValue as string);
     }
 }
