@@ -44,7 +44,7 @@ namespace ControlLibrary
 			{
 				get
 				{
-					return 3;
+					return MAX_COLUMN;
 				}
 			}
 			public CommandData(VoiceTable data)
@@ -111,9 +111,9 @@ namespace ControlLibrary
 
 			foreach (VoiceTable data in this._info.Commands)
 			{
-				this.ComdList.Add(new CommandData(data));
+				this._commands.Add(new CommandData(data));
 			}
-			this.Comdlist.ItemsSource = this.ComdList;
+			this.Comdlist.ItemsSource = this._commands;
 			if (Comdlist.View is GridView gridView)
 			{
 				// Get the collection of columns
@@ -178,21 +178,21 @@ namespace ControlLibrary
                 this.Left = workArea.Left + (workArea.Width - this.Width) / 2;
                 this.Top = workArea.Top + (workArea.Height - this.Height) / 2;
 			};
-			Closing += fh;
+			Closing += VoiceSetDlg_Closing;
         }
 
         #region メニュー操作
         private void VoiceSetDlg_Loaded(object sender, RoutedEventArgs e)
         {
 	        _Theme.Setup(this, DarkMode, AutoMode);
-			(HwndSource.FromHwnd(new WindowInteropHelper(this).Handle)).AddHook(WndProc);
+			HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
 			this.mic.DataContext = new { On = this.FindResource("MicOn"), Off = this.FindResource("MicOff") };
 			this.mic.IsEnabled = this._info.VListen.Enable;
 			UpdateButton();
 			SetListColumn();
 			SetSortColumn();
 			UpdateCtrl();
-			(this.Comdlist).SizeChanged += Comdlist_SizeChanged;
+			this.Comdlist.SizeChanged += Comdlist_SizeChanged;
 			this.Comdlist.PreviewMouseWheel += this.Comdlist_PreviewMouseWheel;
 		}
 		private bool SetListColumn()
@@ -201,19 +201,20 @@ namespace ControlLibrary
 			{
 				return false;
 			}
-			// _vColmn keeps the columns in their XAML order. fh later writes each column's current
-			// index from this array, so ColumnOrder[k] is the display position of XAML column k.
+			// _xamlColumns keeps the columns in their XAML order. VoiceSetDlg_Closing later writes
+			// each column's current index from this array, so ColumnOrder[k] is the display
+			// position of XAML column k.
 			// For example, "2,0,1" shows Voice, Custom, On.
-			_gridColumns.CopyTo(_vColmn, 0);
+			_gridColumns.CopyTo(_xamlColumns, 0);
 			string[] idxAry = ColumnOrder.Split(',');
 			// Any malformed saved layout (wrong count, a non-number, or an index out of range)
 			// leaves the XAML widths in place, and UpdateCtrl then sizes the last column.
-			if (MAX_COLUM != idxAry.Length)
+			if (MAX_COLUMN != idxAry.Length)
 			{
 				return false;
 			}
-			int[] idx = new int[MAX_COLUM];
-			for (int i = 0; i < MAX_COLUM; i++)
+			int[] idx = new int[MAX_COLUMN];
+			for (int i = 0; i < MAX_COLUMN; i++)
 			{
 				if (false == int.TryParse(idxAry[i], out idx[i]))
 				{
@@ -221,24 +222,24 @@ namespace ControlLibrary
 				}
 			}
 			// A missing index returns before the columns are cleared, so the grid keeps them.
-			if (Enumerable.Range(0, MAX_COLUM).Any(i => 0 > Array.IndexOf(idx, i)))
+			if (Enumerable.Range(0, MAX_COLUMN).Any(i => 0 > Array.IndexOf(idx, i)))
 			{
 				return false;
 			}
 			this._gridColumns.Clear();
-			for (int i = 0; i < MAX_COLUM; i++)
+			for (int i = 0; i < MAX_COLUMN; i++)
 			{
 				// Display slot i takes the XAML column whose saved index is i.
-				this._gridColumns.Add(_vColmn[Array.IndexOf(idx, i)]);
+				this._gridColumns.Add(_xamlColumns[Array.IndexOf(idx, i)]);
 			}
 			string[] widthAry = ColumnWidth.Split(',');
-			// Widths are stored in display order, since fh reads them by current index, so they
-			// are applied after the reordering.
-			if ((MAX_COLUM != widthAry.Length) || (MAX_COLUM != this._gridColumns.Count))
+			// Widths are stored in display order, since VoiceSetDlg_Closing reads them by current
+			// index, so they are applied after the reordering.
+			if ((MAX_COLUMN != widthAry.Length) || (MAX_COLUMN != this._gridColumns.Count))
 			{
 				return false;
 			}
-			for (int i = 0; i < MAX_COLUM; i++)
+			for (int i = 0; i < MAX_COLUMN; i++)
 			{
 				if (!double.TryParse(widthAry[i], out double width))
 				{
@@ -261,7 +262,7 @@ namespace ControlLibrary
 			}
 			string findTag = s[0];
 			// "0" means ascending; any other value means descending. This matches the ",0"/",1"
-			// that fh writes.
+			// that VoiceSetDlg_Closing writes.
 			ListSortDirection dir = ("0" == s[1]) ? ListSortDirection.Ascending : ListSortDirection.Descending;
 			GridViewColumnHeader? curCol = null;
 			foreach (GridViewColumn col in ((GridView)Comdlist.View).Columns)
@@ -365,7 +366,7 @@ namespace ControlLibrary
 		{
 			// A row is matched by its custom phrase when it has one, and otherwise by its built-in
 			// voice. The comparison is ordinal, unlike the duplicate check in btnOK_Click.
-			CommandData? cmd = ComdList.FirstOrDefault(s => (string.IsNullOrEmpty(s.Custom)) ? s.Voice == e.Text : s.Custom == e.Text);
+			CommandData? cmd = _commands.FirstOrDefault(s => (string.IsNullOrEmpty(s.Custom)) ? s.Voice == e.Text : s.Custom == e.Text);
 			if (cmd == null)
 			{
 				MsgBox.PopupTip(this, "NG", Colors.Red, Colors.AntiqueWhite, PlacementMode.Center);
@@ -616,7 +617,7 @@ namespace ControlLibrary
 						{
 							// defStr comes from a row's own Voice, so FirstOrDefault finds that
 							// row.
-							ComdList.FirstOrDefault(d => d.Voice == defStr).Deflt = Brushes.Gray;
+							_commands.FirstOrDefault(d => d.Voice == defStr).Deflt = Brushes.Gray;
 						}
 						cmd.Judge = Brushes.Red;
 						if (sameCmd)
@@ -666,7 +667,7 @@ namespace ControlLibrary
 		private static string ColumnOrder = "";
 		private static string ColumnWidth = "";
 
-		private void fh(object? s, CancelEventArgs e)
+		private void VoiceSetDlg_Closing(object? s, CancelEventArgs e)
 		{
 			VoiceSetDlg.WindowPos = Win32API.GetWindowPosition(this);
 
@@ -677,7 +678,7 @@ namespace ControlLibrary
 			{
 				// IndexOf gives each XAML-order column's current display position. This is the
 				// inverse of the mapping that SetListColumn reads.
-				order += cols?.IndexOf(_vColmn?[i]);
+				order += cols?.IndexOf(_xamlColumns?[i]);
 				width += cols?[i].ActualWidth.ToString("F0");
 				if (i < _gridColumns!.Count - 1)
 				{
@@ -747,11 +748,11 @@ namespace ControlLibrary
 		private bool DarkMode;
 		private bool AutoMode = true;
 		private ColorTheme _Theme = new ColorTheme();
-		private const int MAX_COLUM = 3;
-		private ObservableCollection<CommandData> ComdList = new ObservableCollection<CommandData>() { };
+		private const int MAX_COLUMN = 3;
+		private ObservableCollection<CommandData> _commands = new ObservableCollection<CommandData>() { };
 		private GridViewColumnHeader? _curSortCol = null;
 		private SortAdorner? _curAdorner = null;
-		private GridViewColumn[] _vColmn = new GridViewColumn[MAX_COLUM];
+		private GridViewColumn[] _xamlColumns = new GridViewColumn[MAX_COLUMN];
 		private GridViewColumnCollection? _gridColumns = null;
     }
 }
