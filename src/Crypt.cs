@@ -188,8 +188,8 @@ namespace ControlLibrary
             // 暗号化対象
             var bSourceString = Convert.FromBase64String(sourceString);
             // 暗号化準備
-            using var desc = aes.CreateDecryptor();
-            var bDecryptionString = desc.TransformFinalBlock(bSourceString, 0, bSourceString.Length);
+            using var dec = aes.CreateDecryptor();
+            var bDecryptionString = dec.TransformFinalBlock(bSourceString, 0, bSourceString.Length);
             // 文字列に変換
             return Encoding.UTF8.GetString(bDecryptionString);
         }
@@ -213,13 +213,13 @@ namespace ControlLibrary
                 long dataSize;
                 // ダミーデータ
                 using (var disguiseFs = new FileStream(disguise, FileMode.Open, FileAccess.Read))
-                using (var inputFs = new FileStream(destFile, FileMode.Create, FileAccess.Write))
+                using (var destFs = new FileStream(destFile, FileMode.Create, FileAccess.Write))
                 {
                     while (0 < (ret = disguiseFs.Read(buffer, 0, buffer.Length)))
                     {
-                        inputFs.Write(buffer, 0, ret);
+                        destFs.Write(buffer, 0, ret);
                     }
-                    dataSize = inputFs.Length;
+                    dataSize = destFs.Length;
                 }
                 // 暗号化
                 if (false == EncryptFile(sourceFile, tmpPath, password))
@@ -227,10 +227,10 @@ namespace ControlLibrary
                     return false;
                 }
                 // 暗号化ファイルのデータ
-                using (var outputFs = new FileStream(tmpPath, FileMode.Open, FileAccess.Read))
+                using (var encryptedFs = new FileStream(tmpPath, FileMode.Open, FileAccess.Read))
                 using (var addFs = new FileStream(destFile, FileMode.Append, FileAccess.Write))
                 {
-                    while (0 < (ret = outputFs.Read(buffer, 0, buffer.Length)))
+                    while (0 < (ret = encryptedFs.Read(buffer, 0, buffer.Length)))
                     {
                         addFs.Write(buffer, 0, ret);
                     }
@@ -262,18 +262,18 @@ namespace ControlLibrary
             {
                 int ret;
                 var buffer = new byte[1024];
-                using var destFs = new FileStream(sourceFile, FileMode.Open, FileAccess.Read);
+                using var sourceFs = new FileStream(sourceFile, FileMode.Open, FileAccess.Read);
                 using var outputFs = new FileStream(destFile, FileMode.Create, FileAccess.Write);
                 // 後ろ8バイトを読み込む
-                var fsSize = destFs.Seek(-8, SeekOrigin.End);
-                if (8 != destFs.Read(buffer, 0, 8))
+                var fsSize = sourceFs.Seek(-8, SeekOrigin.End);
+                if (8 != sourceFs.Read(buffer, 0, 8))
                 {
                     return false;
                 }
                 // 暗号化ファイル先頭
                 var size = BitConverter.ToInt64(buffer, 0);
-                destFs.Seek(size, SeekOrigin.Begin);
-                while (0 < (ret = destFs.Read(buffer, 0, buffer.Length)))
+                sourceFs.Seek(size, SeekOrigin.Begin);
+                while (0 < (ret = sourceFs.Read(buffer, 0, buffer.Length)))
                 {
                     size += ret;
                     // バッファ途中に戻しファイル配置

@@ -23,14 +23,14 @@ namespace ControlLibrary
         public (nint Hwnd, bool IsRunning) SearchCurrent(string key)
         {
             var productName = string.Empty;
-            if (Attribute.GetCustomAttribute(Assembly.GetEntryAssembly()!, typeof(AssemblyProductAttribute)) is AssemblyProductAttribute attr0)
+            if (Attribute.GetCustomAttribute(Assembly.GetEntryAssembly()!, typeof(AssemblyProductAttribute)) is AssemblyProductAttribute attr)
             {
-                productName = attr0.Product;
+                productName = attr.Product;
             }
-            var processies = string.IsNullOrEmpty(productName) ? Process.GetProcesses() : Process.GetProcessesByName(productName);
+            var processes = string.IsNullOrEmpty(productName) ? Process.GetProcesses() : Process.GetProcessesByName(productName);
             try
             {
-                foreach (var p in processies)
+                foreach (var p in processes)
                 {
                     try
                     {
@@ -55,7 +55,7 @@ namespace ControlLibrary
             }
             finally
             {
-                foreach (var p in processies)
+                foreach (var p in processes)
                 {
                     p.Dispose();
                 }
@@ -106,9 +106,9 @@ namespace ControlLibrary
             }
             Win32API.SetForegroundWindow(hwnd);
             // 大きさ取得用
-            var myParam = Process.GetCurrentProcess().MainWindowHandle;
+            var myWindow = Process.GetCurrentProcess().MainWindowHandle;
             // 情報を送る
-            Win32API.SendCopyData(hwnd, myParam, data);
+            Win32API.SendCopyData(hwnd, myWindow, data);
             return false;
         }
 

@@ -264,22 +264,22 @@ namespace ControlLibrary
 
         public static Bitmap ToGray(Bitmap bmp)
         {
-            int wideth = bmp.Width;
+            int width = bmp.Width;
             int height = bmp.Height;
 
-            var retbmp = new Bitmap(wideth, height, PixelFormat.Format8bppIndexed);
+            var retbmp = new Bitmap(width, height, PixelFormat.Format8bppIndexed);
 
             // (2)任意の座標[x, y]の色を取得, ピクセルフォーマットを変更
-            var bmpData = retbmp.LockBits(new Rectangle(0, 0, wideth, height), ImageLockMode.ReadWrite, retbmp.PixelFormat);
+            var bmpData = retbmp.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadWrite, retbmp.PixelFormat);
             int bytesBmp8 = Math.Abs(bmpData.Stride);
             var rgbValues8 = new byte[bytesBmp8 * bmpData.Height];
             Marshal.Copy(bmpData.Scan0, rgbValues8, 0, bytesBmp8 * bmpData.Height);
 
-            var bmpImage = bmp.LockBits(new Rectangle(0, 0, wideth, height), ImageLockMode.ReadWrite, bmp.PixelFormat);
+            var bmpImage = bmp.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadWrite, bmp.PixelFormat);
             int bytesBmpImage = Math.Abs(bmpImage.Stride);
             // Bytes per pixel comes from the source format, so a 32bpp source steps 4 bytes and
             // skips alpha; formats under 8 bits give 0 and every pixel reads the row start.
-            int bitesPerPixel = System.Drawing.Image.GetPixelFormatSize(bmp.PixelFormat) / 8;
+            int bytesPerPixel = System.Drawing.Image.GetPixelFormatSize(bmp.PixelFormat) / 8;
             // Two spare bytes are allocated past the copied area, and only the copied area is
             // filled.
             var rgbValuesOrigin = new byte[bytesBmpImage * bmpImage.Height + 2];
@@ -289,12 +289,12 @@ namespace ControlLibrary
             {
                 int idxBitmap = bytesBmpImage * y;
                 int idxGray = bytesBmp8 * y;
-                for (int x = 0; x < wideth; x++)
+                for (int x = 0; x < width; x++)
                 {
                     // (3)グレースケール変換
-                    double b = rgbValuesOrigin[idxBitmap + x * bitesPerPixel] * 0.114;
-                    b += rgbValuesOrigin[idxBitmap + x * bitesPerPixel + 1] * 0.587;
-                    b += rgbValuesOrigin[idxBitmap + x * bitesPerPixel + 2] * 0.299;
+                    double b = rgbValuesOrigin[idxBitmap + x * bytesPerPixel] * 0.114;
+                    b += rgbValuesOrigin[idxBitmap + x * bytesPerPixel + 1] * 0.587;
+                    b += rgbValuesOrigin[idxBitmap + x * bytesPerPixel + 2] * 0.299;
                     rgbValues8[idxGray + x] = (byte)(b);
                 }
             }

@@ -235,7 +235,7 @@ namespace ControlLibrary
                     Marshal.ReleaseComObject(customDestinationList);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -269,7 +269,7 @@ namespace ControlLibrary
                     Marshal.ReleaseComObject(appDest);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -289,17 +289,17 @@ namespace ControlLibrary
                 throw new ArgumentNullException("path",
                     "Shell item cannot be generated from null or empty path.");
 
-            IShellItem Ptr = null;
+            IShellItem shellItem;
             // This GUID matches the IShellItem declaration above, so the returned object can be
             // marshalled to that interface.
-            Guid shellItem2Guid = new Guid("43826D1E-E718-42EE-BC55-A1E261C37BFE");
-            uint retCode = SHCreateItemFromParsingName(path, IntPtr.Zero, ref shellItem2Guid, out Ptr);
+            Guid shellItemGuid = new Guid("43826D1E-E718-42EE-BC55-A1E261C37BFE");
+            uint retCode = SHCreateItemFromParsingName(path, IntPtr.Zero, ref shellItemGuid, out shellItem);
 
             // Any nonzero HRESULT, such as a path that does not exist, becomes a thrown exception.
             if (retCode != 0)
                 throw Marshal.GetExceptionForHR((int)retCode);
 
-            return Ptr;
+            return shellItem;
         }
 
         /// <summary>
@@ -327,7 +327,7 @@ namespace ControlLibrary
                     Marshal.ReleaseComObject(appDest);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -356,7 +356,7 @@ namespace ControlLibrary
                     Marshal.ReleaseComObject(customDestinationList);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }

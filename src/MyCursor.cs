@@ -14,9 +14,9 @@ public class MyCursor {
     using var img = Image.FromStream(stm);
     //w*hのbmpを作成する
     using var bmp = new System.Drawing.Bitmap(w, h, global::System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-    using var gld = System.Drawing.Graphics.FromImage(bmp);
+    using var graphics = System.Drawing.Graphics.FromImage(bmp);
     //元画像をw*hにする
-    gld.DrawImage(img, 0, 0, w, h);
+    graphics.DrawImage(img, 0, 0, w, h);
     //w*hにリサイズされたImageをIconに変換する
     var inf = new Win32API.IconInfo();
     var hIcon = bmp.GetHicon();

@@ -38,7 +38,7 @@ public class RendererBase : ToolStripProfessionalRenderer
 
         // The static logical rectangles are copied, so the scaling does not build up over repeated
         // paints.
-        Rectangle[] _sizeGripRectangles = new Rectangle[sizeGripRectangles.Length];
+        Rectangle[] gripRectangles = new Rectangle[sizeGripRectangles.Length];
         for (int idx = 0; idx < sizeGripRectangles.Length; idx++)
         {
             // 矩形情報を取得
@@ -53,12 +53,12 @@ public class RendererBase : ToolStripProfessionalRenderer
             // at (189,17).
             rc.X = e.ToolStrip.Width - rc.X;
             rc.Y = e.ToolStrip.Height - rc.Y;
-            _sizeGripRectangles[idx] = rc;
+            gripRectangles[idx] = rc;
         }
 
-        using (SolidBrush black = new SolidBrush(SystemColors.ControlDark))
+        using (SolidBrush brush = new SolidBrush(SystemColors.ControlDark))
         {
-            graphics.FillRectangles(black, _sizeGripRectangles);
+            graphics.FillRectangles(brush, gripRectangles);
         }
     }
 
@@ -113,9 +113,9 @@ public class RendererBase : ToolStripProfessionalRenderer
         // DPIが96以外の場合は、DPIに合わせて描画する
         int dpi = Win32API.GetDpiForWindow(e.ToolStrip.Handle);
         // True when the window DPI is not 96, which switches to a rectangle centered on the image.
-        bool unCorrectV = dpi == TZConstraints.LOGICAL_DPI ? false : true;
+        bool scaled = dpi != TZConstraints.LOGICAL_DPI;
 
-        Rectangle rectangle = !unCorrectV ?
+        Rectangle rectangle = !scaled ?
             new Rectangle(e.ImageRectangle.Left - 2, 1,
                 e.ImageRectangle.Width + 4, e.Item.Height - 2)
             : new Rectangle(e.ImageRectangle.Left - 2,

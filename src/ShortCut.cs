@@ -52,12 +52,12 @@ namespace ControlLibrary
 				// Only these four properties decide whether an existing file is rewritten; a
 				// change to just the working folder or window style of an existing shortcut is not
 				// saved.
-				bool f = false;
+				bool changed = false;
 				if (exists) {
-					f |= shLink.TargetPath != targetPath;
-					f |= shLink.Arguments != prm.arguments;
-					f |= shLink.IconLocation != iconpath;
-					f |= shLink.Description != prm.description;
+					changed |= shLink.TargetPath != targetPath;
+					changed |= shLink.Arguments != prm.arguments;
+					changed |= shLink.IconLocation != iconpath;
+					changed |= shLink.Description != prm.description;
 				}
 				shLink.TargetPath = targetPath;
 				shLink.Arguments = prm.arguments;
@@ -67,7 +67,7 @@ namespace ControlLibrary
 				shLink.WindowStyle = prm.style;
 
 				// A new shortcut is always saved, and an unchanged one is left untouched.
-				if (!exists || f) {
+				if (!exists || changed) {
 					shLink.Save();
 				}
 				rc = true;

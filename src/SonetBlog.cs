@@ -96,7 +96,7 @@ namespace ControlLibrary
                     data = await reader.ReadToEndAsync();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 ShowNetError();
             }

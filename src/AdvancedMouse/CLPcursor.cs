@@ -11,26 +11,26 @@ namespace AdvancedMouse
     {
         public static nint HWnd { get; set; } = nint.Zero;
 
-        private static Win32API.RECT myrect;
+        private static Win32API.RECT clipRect;
         public static Point Position
         {
             get
             {
                 // Top-left corner of the last clip rectangle, not the live pointer position.
-                return new System.Windows.Point(myrect.Left, myrect.Top);
+                return new System.Windows.Point(clipRect.Left, clipRect.Top);
             }
         }
 
         public static void OnUIElement(UIElement element)
         {
-            myrect = Win32API.ConvRect(element, HWnd);
-            ControlLibrary.Win32API.ClipCursor(ref myrect);
+            clipRect = Win32API.ConvRect(element, HWnd);
+            Win32API.ClipCursor(ref clipRect);
         }
 
         public static void Release()
         {
             // Passing a null rectangle lifts the clip entirely.
-            ControlLibrary.Win32API.ClipCursor(nint.Zero);
+            Win32API.ClipCursor(nint.Zero);
         }
     }
 }
