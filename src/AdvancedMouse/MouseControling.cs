@@ -28,7 +28,7 @@ namespace AdvancedMouse
         {
             Win32API.POINT pointer = new POINT();
             GetCursorPos(ref pointer);
-            return PixelUnderMouse((int)pointer.x, (int)pointer.y);
+            return PixelUnderMouse(pointer.x, pointer.y);
         }
 
         /// <summary>
@@ -36,19 +36,14 @@ namespace AdvancedMouse
         /// </summary>
         public static Color PixelUnderMouse(int x, int y)
         {
-            Point point = new Point { X = x, Y = y };
             var hdc = GetWindowDC(nint.Zero);
-            var color = GetPixel(hdc, (int)point.X, (int)point.Y);
+            var color = GetPixel(hdc, x, y);
             // The device context is released right after the read so it is not held between calls.
-            var rel = ReleaseDC(nint.Zero, hdc);
+            ReleaseDC(nint.Zero, hdc);
 
-            byte[] buffer = new byte[4];
             // GetPixel packs the colour as 0x00BBGGRR, so red sits in the low byte; for 0x00336699
             // this gives R 0x99, G 0x66, B 0x33.
-            buffer[1] = (byte)(((color >> 0) & 0xFF));
-            buffer[2] = (byte)(((color >> 8) & 0xFF));
-            buffer[3] = (byte)(((color >> 16) & 0xFF));
-            return Color.FromRgb(buffer[1], buffer[2], buffer[3]);
+            return Color.FromRgb((byte)(color & 0xFF), (byte)((color >> 8) & 0xFF), (byte)((color >> 16) & 0xFF));
         }
 
         /// <summary>
@@ -58,13 +53,9 @@ namespace AdvancedMouse
         {
             var hdc = GetWindowDC(nint.Zero);
             var color = GetPixel(hdc, (int)point.X, (int)point.Y);
-            var rel = ReleaseDC(nint.Zero, hdc);
+            ReleaseDC(nint.Zero, hdc);
 
-            byte[] buffer = new byte[4];
-            buffer[1] = (byte)(((color >> 0) & 0xFF));
-            buffer[2] = (byte)(((color >> 8) & 0xFF));
-            buffer[3] = (byte)(((color >> 16) & 0xFF));
-            return Color.FromRgb(buffer[1], buffer[2], buffer[3]);
+            return Color.FromRgb((byte)(color & 0xFF), (byte)((color >> 8) & 0xFF), (byte)((color >> 16) & 0xFF));
         }
     }
 }
