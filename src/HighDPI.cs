@@ -29,10 +29,8 @@ namespace ControlLibrary
             {
                 return Dpi.Default;
             }
-            uint dpiX, dpiY;
             var monitor = MonitorFromWindow(hwndSource.Handle, MonitorDefaultTo.Nearest);
-            dpiX = 1;
-            dpiY = 1;
+            uint dpiX = 1, dpiY = 1;
             GetDpiForMonitor(monitor, dpiType, ref dpiX, ref dpiY);
             
             return new Dpi(dpiX, dpiY);
@@ -57,7 +55,7 @@ namespace ControlLibrary
 
         public bool Equals(Dpi other) => X == other.X && Y == other.Y;
 
-        public override bool Equals(object? obj) => (obj is not null) && obj is Dpi dpi && Equals(dpi);
+        public override bool Equals(object? obj) => obj is Dpi dpi && Equals(dpi);
 
         public override int GetHashCode() => (int)(X * 397) ^ (int)Y;
 

@@ -29,17 +29,14 @@ namespace ControlLibrary
         {
             SoftVersion res = new SoftVersion();
             res.Result = false;
-            string data;
-            data = await GetHtml(strURL);
+            string data = await GetHtml(strURL);
 
             // Empty data means the fetch failed and the error was already shown.
             if (string.IsNullOrEmpty(data)) return res;
 
-            int index;
-            index = data.IndexOf("dc:title=\"");
+            int index = data.IndexOf("dc:title=\"");
             if (index < 0) return res;
-            int start;
-            start = (index + "dc:title=\"".Length);
+            int start = (index + "dc:title=\"".Length);
             index = data.IndexOf("\"", start);
             if (index < 0) return res;
             res.Name = data.Substring(start, index - start).Trim();
@@ -54,8 +51,7 @@ namespace ControlLibrary
             start = (index + "version".Length);
             index = data.IndexOf(")", start);
             if (index < 0) return res;
-            string vers;
-            vers = data.Substring(start, index - start).Trim();
+            string vers = data.Substring(start, index - start).Trim();
             string[] splitVal = vers.Split('.');
             if (4 != splitVal.Length) return res;
             res.Ver = new Version(vers);
@@ -87,8 +83,7 @@ namespace ControlLibrary
                 HttpResponseMessage response = await hc.GetAsync(url);
                 response.EnsureSuccessStatusCode();
 
-                Encoding enc;
-                enc = await VectorRank.DetermineEncodingAsync(response);
+                Encoding enc = await VectorRank.DetermineEncodingAsync(response);
                 // A byte order mark in the body overrides this encoding.
                 using (Stream stream = await response.Content.ReadAsStreamAsync())
                 using (TextReader reader = new StreamReader(stream, enc, true))

@@ -23,15 +23,13 @@ namespace ControlLibrary
         {
             SoftVersion res = new SoftVersion();
             res.Result = false;
-            string data;
-            data = await _web.GetHtml(strURL);
+            string data = await _web.GetHtml(strURL);
 
             // Empty data means the fetch failed and the error was already shown.
             if (string.IsNullOrEmpty(data)) return res;
 
             //ソフト名: 最初の見出し
-            int index;
-            index = data.IndexOf("<h1");
+            int index = data.IndexOf("<h1");
             if (index < 0) return res;
             index = data.IndexOf(">", index);
             if (index < 0) return res;
@@ -41,18 +39,15 @@ namespace ControlLibrary
             //バージョン: 「バージョン」の後の文字列
             index = data.IndexOf("バージョン");
             if (index < 0) return res;
-            string vers;
-            vers = GetText(data, index + "バージョン".Length);
+            string vers = GetText(data, index + "バージョン".Length);
             string[] splitVal = vers.Split('.');
             if (4 != splitVal.Length || !Version.TryParse(vers, out Version ver)) return res;
             res.Ver = ver;
 
             //ダウンロード: "/download/" を含むリンク
-            int mark;
-            mark = data.IndexOf("/download/");
+            int mark = data.IndexOf("/download/");
             if (mark < 0) return res;
-            int start;
-            start = data.LastIndexOf("href=\"", mark);
+            int start = data.LastIndexOf("href=\"", mark);
             if (start < 0) return res;
             start += "href=\"".Length;
             index = data.IndexOf("\"", start);
