@@ -66,13 +66,13 @@ namespace ControlLibrary
                 }
                 // The window is made topmost; SWP_NOSIZE keeps the size WPF laid out, so the zero
                 // width and height are ignored.
-                Win32API.SetWindowPos(Handle, Win32API.HWND_TOPMOST, x, y, 0, 0, 0x0001 /*SWP_NOSIZE */);
+                Win32API.SetWindowPos(Handle, Win32API.HWND_TOPMOST, x, y, 0, 0, Win32API.SWP_NOSIZE);
                 nint hwnd = new System.Windows.Interop.WindowInteropHelper(this).EnsureHandle();
-                ulong style = (ulong)Win32API.GetWindowLongPtr(hwnd, -16); // WinPos.GWL_STYLE = -16
+                ulong style = (ulong)Win32API.GetWindowLongPtr(hwnd, Win32API.GWL_STYLE);
                 // Clearing WS_SYSMENU removes the caption buttons and system menu. The mask is
                 // 32-bit, so it also clears any high bits of the style.
                 style &= 0xFFF7FFFFUL;    // ~WS_SYSMENU (32 bit)
-                Win32API.SetWindowLongPtr(hwnd, -16, (IntPtr)style);
+                Win32API.SetWindowLongPtr(hwnd, Win32API.GWL_STYLE, (IntPtr)style);
                 var source = HwndSource.FromHwnd(this.Handle);
                 // The hook is added only after the handle exists, which is why it is inside
                 // SourceInitialized.

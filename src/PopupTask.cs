@@ -34,7 +34,7 @@ namespace ControlLibrary
             _hwnd = new WindowInteropHelper(owner).Handle;
             // The owner drops out of topmost so the ring can stay above it; End puts it back to
             // topmost.
-            Win32API.SetWindowPos(_hwnd, -2 /* HWND_NOTOPMOST */, 0, 0, 0, 0, 3);
+            Win32API.SetWindowPos(_hwnd, -2 /* HWND_NOTOPMOST */, 0, 0, 0, 0, Win32API.SWP_NOMOVE | Win32API.SWP_NOSIZE);
 
             // The ring opens at the owner's top-left corner in screen coordinates, and all later
             // PopupRing windows use this static value too.
@@ -119,7 +119,7 @@ namespace ControlLibrary
             // run again.
             await _tcs.Task;
             _thr = null;
-            Win32API.SetWindowPos(_hwnd, Win32API.HWND_TOPMOST, 0, 0, 0, 0, 3);
+            Win32API.SetWindowPos(_hwnd, Win32API.HWND_TOPMOST, 0, 0, 0, 0, Win32API.SWP_NOMOVE | Win32API.SWP_NOSIZE);
         }
     }
 }

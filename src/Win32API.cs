@@ -134,8 +134,8 @@ namespace ControlLibrary
         private const int HTSYSMENU = 3;
         private const int SC_MOUSEMENU = 0xF090;
         private const int SC_KEYMENU = 0xF100;
-        private const uint SWP_NOSIZE = 0x0001;
-        private const uint SWP_NOMOVE = 0x0002;
+        public const uint SWP_NOSIZE = 0x0001;
+        public const uint SWP_NOMOVE = 0x0002;
         private const uint SWP_NOZORDER = 0x0004;
         private const uint SWP_FRAMECHANGED = 0x0020;
 
