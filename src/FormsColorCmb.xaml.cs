@@ -64,7 +64,7 @@ public partial class FormsColorCmb : ComboBox
 
     public FormsColorCmb()
     {
-        Libs.addResource(new string[3] { "Common", "ComboBoxStyle", "ScrollBarStyle" }, base.Resources);
+        Libs.addResource(["Common", "ComboBoxStyle", "ScrollBarStyle"], base.Resources);
         InitializeComponent();
         // One entry per named colour, read by reflection from the static Colors properties.
         PropertyInfo[] properties = typeof(System.Windows.Media.Colors).GetProperties();

@@ -161,10 +161,10 @@ namespace ControlLibrary
         public static Bitmap ResizeBitmap(Bitmap original, int width, int height, System.Drawing.Drawing2D.InterpolationMode interpolationMode)
         {
             Bitmap bmpResized;
-            PixelFormat original_pf = original.PixelFormat;
+            PixelFormat resizedFormat = original.PixelFormat;
             if (original.PixelFormat == PixelFormat.Format8bppIndexed)
-                original_pf = PixelFormat.Format24bppRgb;
-            bmpResized = new Bitmap(width, height, original_pf);
+                resizedFormat = PixelFormat.Format24bppRgb;
+            bmpResized = new Bitmap(width, height, resizedFormat);
             // Both rectangles start at -0.5 so pixel centres line up with the source grid; without
             // the offset the scaled image shifts by half a pixel and the top and left edges blend
             // with the cleared background.
@@ -317,7 +317,7 @@ namespace ControlLibrary
         public static BitmapImage ColorConvert(BitmapImage img, System.Windows.Media.Color col)
         {
 
-            var col2 = System.Drawing.Color.FromArgb(col.R, col.G, col.B);
+            var transparentColor = System.Drawing.Color.FromArgb(col.R, col.G, col.B);
 
             // The image is round-tripped through PNG to reach a GDI+ Bitmap, and the alpha from
             // MakeTransparent survives the return trip through PNG.
@@ -327,7 +327,7 @@ namespace ControlLibrary
             encoder.Save(ms);
 
             using var btm = new System.Drawing.Bitmap(ms);
-            btm.MakeTransparent(col2);
+            btm.MakeTransparent(transparentColor);
 
             using var cms = new MemoryStream();
             btm.Save(cms, ImageFormat.Png);

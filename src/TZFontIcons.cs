@@ -75,6 +75,6 @@ public static class TZFontIcons
     /// </summary>
     public static Font GetFont(float size)
     {
-        return (new Font("Segoe MDL2 Assets", size));
+        return new Font("Segoe MDL2 Assets", size);
     }
 }

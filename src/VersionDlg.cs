@@ -30,7 +30,7 @@ namespace ControlLibrary
             // AppName is overwritten on the caller's VersionInfo, not a copy, and is used from
             // here on as the caption of every message box this dialog shows.
             _info.AppName = Properties.Resources.VR_Check;
-            MouseLeftButtonDown += (sender, ex) => DragMove();
+            MouseLeftButtonDown += (s, e) => DragMove();
             // The hook waits for SourceInitialized because the native window handle it acts on
             // does not exist until then.
             SourceInitialized += (s, e) => Win32API.RemoveIcon(this);
