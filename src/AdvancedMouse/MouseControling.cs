@@ -50,12 +50,6 @@ namespace AdvancedMouse
         /// Same read as PixelUnderMouse, taking a Point whose coordinates are cut to whole pixels.
         /// </summary>
         public static Color PixelColor(Point point)
-        {
-            var hdc = GetWindowDC(nint.Zero);
-            var color = GetPixel(hdc, (int)point.X, (int)point.Y);
-            ReleaseDC(nint.Zero, hdc);
-
-            return Color.FromRgb((byte)(color & 0xFF), (byte)((color >> 8) & 0xFF), (byte)((color >> 16) & 0xFF));
-        }
+            => PixelUnderMouse((int)point.X, (int)point.Y);
     }
 }
